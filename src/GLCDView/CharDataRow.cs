@@ -1,0 +1,9 @@
+using System;
+
+namespace GLCDView {
+    [Serializable]
+    public struct CharDataRow {
+        public byte[] Data;
+        public string Comment;
+    }
+}
