@@ -1,8 +1,0 @@
-using System;
-
-namespace GLCDView {
-    public class PixelChangedArgs : EventArgs {
-        public int XPixel;
-        public int YPixel;
-    }
-}
