@@ -22,17 +22,23 @@ namespace GLCDView.Tests
         }
 
         [Fact]
-        public void MissingNodesAttributesAndTextGiveTheDefault()
+        public void MissingOrUnparsableNodesAttributesAndTextGiveTheDefault()
         {
             var doc = new SimpleXmlDocument("<fonts><font><height/></font></fonts>", null);
             var node = doc.DocumentElement.FirstChild;
             doc.CreateXmlNode(node, "name", "  ");
+            doc.CreateXmlNode(node, "depth", "deep");
+            doc.CreateXmlAttribute(node, "bold", "yes");
+            doc.CreateXmlAttribute(node, "spacing", "wide");
 
-            Assert.Equal("<fonts><font><height /><name>  </name></font></fonts>", doc.OuterXml);
+            Assert.Equal("<fonts><font bold=\"yes\" spacing=\"wide\"><height /><name>  </name><depth>deep</depth></font></fonts>", doc.OuterXml);
             Assert.Equal("none", SimpleXmlDocument.GetNodeValue(node, "name", "none"));
             Assert.Equal("none", SimpleXmlDocument.GetNodeValue(node, "style", "none"));
             Assert.Equal(7, SimpleXmlDocument.GetNodeValue(node, "height", 7));
             Assert.Equal(7, SimpleXmlDocument.GetNodeValue(node, "width", 7));
+            Assert.Equal(7, SimpleXmlDocument.GetNodeValue(node, "depth", 7));
+            Assert.True(SimpleXmlDocument.GetAttributeValue(node.Attributes, "bold", true));
+            Assert.Equal(3, SimpleXmlDocument.GetAttributeValue(node.Attributes, "spacing", 3));
             Assert.True(SimpleXmlDocument.GetAttributeValue(node.Attributes, "fixed", true));
             Assert.Equal(3, SimpleXmlDocument.GetAttributeValue(node.Attributes, "padding", 3));
             Assert.True(SimpleXmlDocument.GetAttributeValue(null, "fixed", true));

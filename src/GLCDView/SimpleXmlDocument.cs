@@ -123,9 +123,8 @@ namespace GLCDView
             XmlNode tempNode = node.SelectSingleNode(xPath);
             if (tempNode != null && tempNode.InnerText.Length > 0)
             {
-                int ret = defaultValue;
-                int.TryParse(tempNode.InnerText, out ret);
-                return ret;
+                int ret;
+                return int.TryParse(tempNode.InnerText, out ret) ? ret : defaultValue;
             }
             return defaultValue;
         }
@@ -148,9 +147,8 @@ namespace GLCDView
             {
                 return defaultValue;
             }
-            bool ret = defaultValue;
-            bool.TryParse(tempNode.InnerText, out ret);
-            return ret;
+            bool ret;
+            return bool.TryParse(tempNode.InnerText, out ret) ? ret : defaultValue;
         }
 
         /// <summary>
@@ -171,9 +169,8 @@ namespace GLCDView
             {
                 return defaultValue;
             }
-            int ret = defaultValue;
-            int.TryParse(tempNode.InnerText, out ret);
-            return ret;
+            int ret;
+            return int.TryParse(tempNode.InnerText, out ret) ? ret : defaultValue;
         }
     }
 }
