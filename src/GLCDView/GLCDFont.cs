@@ -168,14 +168,12 @@ namespace GLCDView
 
         public string ToData()
         {
-            string data = ObjectSerialize.ObjectToString(this);
-            return data;
+            return ObjectSerialize.ObjectToString(this);
         }
 
         public static GLCDFont FromData(string data)
         {
-            GLCDFont font = ObjectSerialize.StringToObject(data) as GLCDFont;
-            return font;
+            return ObjectSerialize.StringToObject(data) as GLCDFont;
         }
     }
 }

@@ -30,8 +30,7 @@ namespace VelraRo
         public static Object StringToObject(String s)
         {
             var b = StringToByteArray(s);
-            var o = DeserializeObjectFromByteArray(b);
-            return o;
+            return DeserializeObjectFromByteArray(b);
         }
 
 
@@ -90,8 +89,7 @@ namespace VelraRo
                 }
                 catch (Exception exc)
                 {
-                    Exception extmp = new Exception("Object not serializable!", exc);
-                    throw extmp;
+                    throw new Exception("Object not serializable!", exc);
                 }
                 finally
                 {
@@ -125,8 +123,7 @@ namespace VelraRo
                 }
                 catch (Exception exc)
                 {
-                    Exception extmp = new Exception("Object not deserializable!", exc);
-                    throw extmp;
+                    throw new Exception("Object not deserializable!", exc);
                 }
                 finally
                 {
